@@ -93,6 +93,11 @@ namespace HIDClass
         public const uint absolute = 0x8000;	
         public const uint MOUSEEVENTF_HWHEEL=0x00001000; 
         /// <summary>
+        /// keybd_event flags.
+        /// </summary>
+        public const uint KEYEVENTF_EXTENDEDKEY = 0x0001;
+        public const uint KEYEVENTF_KEYUP = 0x0002;
+        /// <summary>
         /// Scroll codes passed in wParam with WM_HSCROLL or WM_VSCROLL.
         /// </summary>
         public const int SB_LINELEFT=0;

@@ -29,6 +29,10 @@ namespace HIDClass
     private bool endthread = true;//用于线程的解脱!
     private int MOUSEVID = 0x1a81;
     private int MOUSEPID = 0x2207;
+    /// <summary>
+    /// The key combination that function 9 plays, saved with FileToData.SaveFile.
+    /// </summary>
+    public const string KeyRecordFile = "KeyRecord.dat";
 
     private DeviceManagement MyDeviceManagement = new DeviceManagement();
     public Hid MyHid = new Hid();
@@ -761,13 +765,81 @@ namespace HIDClass
     /// <param name="keyFuction"></param>
     public void KeyFunctionPress(int keyFuction)
     {
-
-        
+        switch (keyFuction)
+        {
+            case 1:     //左键
+                FileIO.mouse_event(FileIO.leftdown, 0, 0, 0, 0);
+                break;
+            case 2:     //右键
+                FileIO.mouse_event(FileIO.rightdown, 0, 0, 0, 0);
+                break;
+            case 3:     //中键
+                FileIO.mouse_event(FileIO.middledown, 0, 0, 0, 0);
+                break;
+            case 4:     //双击
+                FileIO.mouse_event(FileIO.leftdown | FileIO.leftup, 0, 0, 0, 0);
+                FileIO.mouse_event(FileIO.leftdown | FileIO.leftup, 0, 0, 0, 0);
+                break;
+            case 5:     //第4键
+                FileIO.mouse_event(FileIO.xdown, 0, 0, 1, 0);
+                break;
+            case 6:     //第5键
+                FileIO.mouse_event(FileIO.xdown, 0, 0, 2, 0);
+                break;
+            case 7:     //左倾
+                FileIO.mouse_event(FileIO.MOUSEEVENTF_HWHEEL, 0, 0, -120, 0);
+                break;
+            case 8:     //右倾
+                FileIO.mouse_event(FileIO.MOUSEEVENTF_HWHEEL, 0, 0, 120, 0);
+                break;
+            case 9:     //组合键: keys go down in the order they were recorded
+                ArrayList keyRecordList = FileToData.LoadFile(KeyRecordFile) as ArrayList;
+                if (keyRecordList != null)
+                {
+                    foreach (KeyRecord keyRecord in keyRecordList)
+                    {
+                        if (keyRecord.sleeptime > 0)
+                        {
+                            Thread.Sleep(keyRecord.sleeptime);
+                        }
+                        FileIO.keybd_event((byte)keyRecord.vCode, 0, keyRecord.extKey ? FileIO.KEYEVENTF_EXTENDEDKEY : 0, 0);
+                    }
+                }
+                break;
+        }
     }//方法
 
     public void KeyFunctionRelease(int keyFuction)
     {
-
+        switch (keyFuction)
+        {
+            case 1:
+                FileIO.mouse_event(FileIO.leftup, 0, 0, 0, 0);
+                break;
+            case 2:
+                FileIO.mouse_event(FileIO.rightup, 0, 0, 0, 0);
+                break;
+            case 3:
+                FileIO.mouse_event(FileIO.middleup, 0, 0, 0, 0);
+                break;
+            case 5:
+                FileIO.mouse_event(FileIO.xup, 0, 0, 1, 0);
+                break;
+            case 6:
+                FileIO.mouse_event(FileIO.xup, 0, 0, 2, 0);
+                break;
+            case 9:     //组合键: keys come up in reverse order
+                ArrayList keyRecordList = FileToData.LoadFile(KeyRecordFile) as ArrayList;
+                if (keyRecordList != null)
+                {
+                    for (int i = keyRecordList.Count - 1; i >= 0; i--)
+                    {
+                        KeyRecord keyRecord = (KeyRecord)keyRecordList[i];
+                        FileIO.keybd_event((byte)keyRecord.vCode, 0, FileIO.KEYEVENTF_KEYUP | (keyRecord.extKey ? FileIO.KEYEVENTF_EXTENDEDKEY : 0), 0);
+                    }
+                }
+                break;
+        }
     }//方法
 
     ///函数:发送设置数据

@@ -1,6 +1,7 @@
 namespace HIDClass
 {
     ///VID PID值
+    [System.Serializable]
     public class intvp
     {
         /// <summary>
