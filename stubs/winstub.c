@@ -432,6 +432,7 @@ int SetupDiDestroyDeviceInfoList(device_set *set)
 
 static struct {
     void *(*get_root_domain)(void);
+    void *(*domain_get)(void);
     void *(*thread_attach)(void *);
     void *(*load)(const char *, int *);
     void *(*get_image)(void *);
@@ -439,50 +440,85 @@ static struct {
     void *(*get_method)(void *, const char *, int);
     void *(*invoke)(void *, void *, void **, void **);
     void *post_message;
+    void *domain;           /* the application domain of the program's windows */
 } mono;
 static pthread_once_t mono_once = PTHREAD_ONCE_INIT;
 
 static void mono_init(void)
 {
     mono.get_root_domain = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
+    mono.domain_get = dlsym(RTLD_DEFAULT, "mono_domain_get");
     mono.thread_attach = dlsym(RTLD_DEFAULT, "mono_thread_attach");
     mono.load = dlsym(RTLD_DEFAULT, "mono_assembly_load_with_partial_name");
     mono.get_image = dlsym(RTLD_DEFAULT, "mono_assembly_get_image");
     mono.class_from_name = dlsym(RTLD_DEFAULT, "mono_class_from_name");
     mono.get_method = dlsym(RTLD_DEFAULT, "mono_class_get_method_from_name");
     mono.invoke = dlsym(RTLD_DEFAULT, "mono_runtime_invoke");
-    if (!mono.get_root_domain || !mono.thread_attach || !mono.load || !mono.get_image ||
-        !mono.class_from_name || !mono.get_method || !mono.invoke)
-        return;
-    mono.thread_attach(mono.get_root_domain());
-    int status = 0;
-    void *assembly = mono.load("System.Windows.Forms", &status);
-    void *klass = assembly ? mono.class_from_name(mono.get_image(assembly), "System.Windows.Forms", "XplatUI") : NULL;
-    mono.post_message = klass ? mono.get_method(klass, "PostMessage", 4) : NULL;
 }
 
-/* Attaches the calling thread to Mono; 0 when Mono's API is not there. */
-static int mono_attach(void)
+/* Called on a thread of the program: remembers its domain (a test host runs the program in a
+   domain of its own) and finds XplatUI.PostMessage there. */
+static void mono_remember_domain(void)
 {
     pthread_once(&mono_once, mono_init);
-    if (!mono.post_message)
-        return 0;
-    mono.thread_attach(mono.get_root_domain());
-    return 1;
+    if (!mono.domain_get || !mono.get_root_domain || !mono.thread_attach || !mono.load || !mono.get_image ||
+        !mono.class_from_name || !mono.get_method || !mono.invoke)
+        return;
+    pthread_mutex_lock(&lock);
+    if (!mono.domain) {
+        mono.domain = mono.domain_get() ? mono.domain_get() : mono.get_root_domain();
+        int status = 0;
+        void *assembly = mono.load("System.Windows.Forms", &status);
+        void *klass = assembly ? mono.class_from_name(mono.get_image(assembly), "System.Windows.Forms", "XplatUI") : NULL;
+        mono.post_message = klass ? mono.get_method(klass, "PostMessage", 4) : NULL;
+    }
+    pthread_mutex_unlock(&lock);
+}
+
+typedef struct { void (*function)(void *); void *argument; } mono_call;
+
+static void *mono_call_thread(void *call)
+{
+    mono.thread_attach(mono.domain);
+    ((mono_call *)call)->function(((mono_call *)call)->argument);
+    return NULL;
+}
+
+/* Runs the function where it may call into the program: at once on a thread of the program,
+   else on a short-lived thread attached to the program's domain (a thread of this library that
+   stayed attached would hold up the garbage collector and the program's end). */
+static void in_mono(void (*function)(void *), void *argument)
+{
+    pthread_t thread;
+    mono_call call = { function, argument };
+    if (mono.domain_get())
+        function(argument);
+    else if (pthread_create(&thread, NULL, mono_call_thread, &call) == 0)
+        pthread_join(thread, NULL);
+}
+
+typedef struct { void *window; int32_t message; intptr_t wparam, lparam; int posted; } post_args;
+
+static void post_in_mono(void *argument)
+{
+    post_args *a = argument;
+    void *exception = NULL;
+    void *args[4] = { &a->window, &a->message, &a->wparam, &a->lparam };
+    mono.invoke(mono.post_message, NULL, args, &exception);
+    a->posted = exception == NULL;
 }
 
 static int post(void *window, int32_t message, intptr_t wparam, intptr_t lparam)
 {
-    void *exception = NULL;
-    if (!mono_attach())
-        return 0;
-    void *args[4] = { &window, &message, &wparam, &lparam };
-    mono.invoke(mono.post_message, NULL, args, &exception);
-    return exception == NULL;
+    post_args a = { window, message, wparam, lparam, 0 };
+    if (mono.post_message)
+        in_mono(post_in_mono, &a);
+    return a.posted;
 }
 
 intptr_t PostMessage(void *window, int message, int wparam, int lparam)
 {
+    mono_remember_domain();
     return post(window, message, wparam, lparam);
 }
 
@@ -522,7 +558,6 @@ static void notify(int event, const char *path)
 static void *watch(void *unused)
 {
     device_set *before = snapshot();
-    mono_attach();
     for (;;) {
         usleep(200000);
         device_set *now = snapshot();
@@ -541,6 +576,7 @@ static void *watch(void *unused)
 void *RegisterDeviceNotification(void *window, void *filter, int flags)
 {
     int i;
+    mono_remember_domain();
     pthread_mutex_lock(&lock);
     for (i = 0; i < window_count && windows[i] != window; i++)
         ;
@@ -675,6 +711,16 @@ static struct {
     pthread_cond_t start_cond;
 } hook = { .start_lock = PTHREAD_MUTEX_INITIALIZER, .start_cond = PTHREAD_COND_INITIALIZER };
 
+typedef struct { int vk; intptr_t lparam; } key_args;
+
+static void call_hook(void *argument)
+{
+    key_args *k = argument;
+    /* A message loop peeks before it removes: HC_NOREMOVE, then HC_ACTION. */
+    hook.proc(3, k->vk, k->lparam);
+    hook.proc(0, k->vk, k->lparam);
+}
+
 static void record_callback(XPointer closure, XRecordInterceptData *record)
 {
     if (record->category == XRecordStartOfData) {
@@ -685,15 +731,14 @@ static void record_callback(XPointer closure, XRecordInterceptData *record)
     } else if (record->category == XRecordFromServer && record->data) {
         int type = record->data[0] & 0x7f, keycode = record->data[1], extended;
         KeySym keysym = hook.keysyms[(keycode - hook.min_keycode) * hook.per_keycode];
-        int vk = keysym_to_vk(keysym, &extended);
-        if (vk && (type == KeyPress || type == KeyRelease)) {
+        key_args k = { keysym_to_vk(keysym, &extended), 0 };
+        if (k.vk && (type == KeyPress || type == KeyRelease)) {
             /* repeat count 1, scan code, extended key, and on release previous state and transition */
             uint32_t lparam = 1 | (uint32_t)((keycode - 8) & 0xff) << 16 | (uint32_t)extended << 24;
             if (type == KeyRelease)
                 lparam |= 0xc0000000u;
-            /* A message loop peeks before it removes: HC_NOREMOVE, then HC_ACTION. */
-            hook.proc(3, vk, (intptr_t)lparam);
-            hook.proc(0, vk, (intptr_t)lparam);
+            k.lparam = (intptr_t)lparam;
+            in_mono(call_hook, &k);
         }
     }
     XRecordFreeData(record);
@@ -701,7 +746,6 @@ static void record_callback(XPointer closure, XRecordInterceptData *record)
 
 static void *record_thread(void *unused)
 {
-    mono_attach();
     XRecordEnableContext(hook.data, hook.context, record_callback, NULL);
     return NULL;
 }
@@ -727,6 +771,7 @@ int SetWindowsHookEx(int id, hook_proc proc, void *instance, int thread)
     int max_keycode, major, minor;
     if (hook.proc || id != 2)
         return 0;
+    mono_remember_domain();
     hook.proc = proc;
     hook.control = XOpenDisplay(NULL);
     hook.data = XOpenDisplay(NULL);

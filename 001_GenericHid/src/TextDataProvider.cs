@@ -89,9 +89,10 @@ namespace GenericHid
                 {
                     try
                     {
-                        // Only the first character of each line is converted: "7" reads as 7, "12"
-                        // as 1, and "-3" or an empty line throws.
-                        alBuffer.Add(System.Convert.ToInt32((sr.ReadLine()).Substring(0, 1)));
+                        // Each line holds one whole number, as SaveToFile writes it; an empty or
+                        // non-numeric line throws.
+                        curReadString = sr.ReadLine();
+                        alBuffer.Add(System.Convert.ToInt32(curReadString));
                     }
                     catch (Exception ex)
                     {
