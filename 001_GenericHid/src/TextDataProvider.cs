@@ -143,7 +143,7 @@ namespace GenericHid
             {
                 // FileShare.None: this fails and returns false while another handle holds the
                 // file. A null array also ends in false.
-                oFs = new FileStream(m_filepath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                oFs = new FileStream(m_filepath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
                 oFs.Write(pReadByte, 0, pReadByte.Length);
                 return true;
             }
