@@ -431,7 +431,6 @@ int SetupDiDestroyDeviceInfoList(device_set *set)
 /* ---- user32: messages into Mono's own window queue ---- */
 
 static struct {
-    void *(*get_root_domain)(void);
     void *(*domain_get)(void);
     void *(*thread_attach)(void *);
     void *(*load)(const char *, int *);
@@ -446,7 +445,6 @@ static pthread_once_t mono_once = PTHREAD_ONCE_INIT;
 
 static void mono_init(void)
 {
-    mono.get_root_domain = dlsym(RTLD_DEFAULT, "mono_get_root_domain");
     mono.domain_get = dlsym(RTLD_DEFAULT, "mono_domain_get");
     mono.thread_attach = dlsym(RTLD_DEFAULT, "mono_thread_attach");
     mono.load = dlsym(RTLD_DEFAULT, "mono_assembly_load_with_partial_name");
@@ -461,12 +459,12 @@ static void mono_init(void)
 static void mono_remember_domain(void)
 {
     pthread_once(&mono_once, mono_init);
-    if (!mono.domain_get || !mono.get_root_domain || !mono.thread_attach || !mono.load || !mono.get_image ||
+    if (!mono.domain_get || !mono.thread_attach || !mono.load || !mono.get_image ||
         !mono.class_from_name || !mono.get_method || !mono.invoke)
         return;
     pthread_mutex_lock(&lock);
     if (!mono.domain) {
-        mono.domain = mono.domain_get() ? mono.domain_get() : mono.get_root_domain();
+        mono.domain = mono.domain_get();
         int status = 0;
         void *assembly = mono.load("System.Windows.Forms", &status);
         void *klass = assembly ? mono.class_from_name(mono.get_image(assembly), "System.Windows.Forms", "XplatUI") : NULL;
