@@ -119,7 +119,8 @@ namespace GenericHid.Tests
         public void J4_MouseKeysDoTheirFunctions()
         {
             RunningProgram.DeleteStartupFiles();
-            FileToData.SaveFile(new ArrayList { new KeyRecord { vCode = 'A' }, new KeyRecord { vCode = 'B' } }, HID.KeyRecordFile);
+            // recorded By time: the first key's sleeptime is the wait before the recording began
+            FileToData.SaveFile(new ArrayList { new KeyRecord { vCode = 'A', sleeptime = 20000 }, new KeyRecord { vCode = 'B' } }, HID.KeyRecordFile);
             using (RunningProgram program = new RunningProgram(new TestMouse(), false))
             {
                 program.Form.settings[20] = 1;  // key A: left button
@@ -132,7 +133,7 @@ namespace GenericHid.Tests
                 Assert.True(TestMouse.Pump(() => X.Buttons == 0));
 
                 program.Mouse.Send(0, 0x02);
-                Assert.True(TestMouse.Pump(() => X.KeyDown('a') && X.KeyDown('b')));
+                Assert.True(TestMouse.Pump(() => X.KeyDown('a') && X.KeyDown('b'), 1000));
                 program.Mouse.Send(0, 0x00);
                 Assert.True(TestMouse.Pump(() => !X.KeyDown('a') && !X.KeyDown('b')));
 

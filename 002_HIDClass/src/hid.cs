@@ -792,13 +792,13 @@ namespace HIDClass
             case 8:     //右倾
                 FileIO.mouse_event(FileIO.MOUSEEVENTF_HWHEEL, 0, 0, 120, 0);
                 break;
-            case 9:     //组合键: keys go down in the order they were recorded
+            case 9:     //组合键: keys go down in the order they were recorded, the first at once, each later one after its recorded sleeptime
                 ArrayList keyRecordList = FileToData.LoadFile(KeyRecordFile) as ArrayList;
                 if (keyRecordList != null)
                 {
                     foreach (KeyRecord keyRecord in keyRecordList)
                     {
-                        if (keyRecord.sleeptime > 0)
+                        if (keyRecord.sleeptime > 0 && keyRecord != keyRecordList[0])
                         {
                             Thread.Sleep(keyRecord.sleeptime);
                         }
