@@ -51,6 +51,14 @@ namespace GenericHid.Tests
                     Assert.Same(form, FrmMain.MainInstance);
                     Assert.Equal("text 97", form.currentlan.LanNotic);
                 }
+                // a short file: the lines it lacks keep the built-in texts
+                File.WriteAllLines(file, Enumerable.Range(0, 25).Select(i => "text " + i));
+                using (FrmMain form = new FrmMain())
+                {
+                    Assert.Equal("text 1", form.Controls.Find("rbFunction1", true)[0].Text);
+                    Assert.Equal("Apply", form.Controls.Find("btnApply", true)[0].Text);
+                    Assert.Equal("Notice", form.currentlan.LanNotic);
+                }
             }
             finally
             {

@@ -38,6 +38,7 @@ namespace GenericHid
 
                 GraphicsPath graphPath = CalculateControlGraphicsPath(bitmap);
                 form.Region = new Region(graphPath);
+                graphPath.Dispose();
             }
             else if (control is Button)
             {
@@ -49,6 +50,7 @@ namespace GenericHid
 
                 GraphicsPath graphPath = CalculateControlGraphicsPath(bitmap);
                 button.Region = new Region(graphPath);
+                graphPath.Dispose();
             }
             else if (control is PictureBox)
             {
@@ -58,6 +60,7 @@ namespace GenericHid
                 pictureBox.Image = bitmap;
                 GraphicsPath graphPath = CalculateControlGraphicsPath(bitmap);
                 pictureBox.Region = new Region(graphPath);
+                graphPath.Dispose();
             }
         }
         /// <summary>

@@ -18,7 +18,7 @@ namespace GenericHid
         /// <summary>
         /// Built-in texts in the order a language file uses. Position N here matches line N of the
         /// file and the index read in selectlan. selectlan replaces this list with the loaded file
-        /// (or null) and then reads only the loaded lines.
+        /// (or null), filled up from this list where the file is shorter.
         /// </summary>
         private List<string> Languagecurrent = new List<string> { "Contoso Mouse", "Left button", "Right button", "Middle button", "Double click", "4th button", "5th button", "Tilt left", "Tilt Right", "Advanced feature",
           "ALT","CTRL","SHIFT","WIN","No function","Settings","Close","Restore","Report rate","DPI",
@@ -128,16 +128,16 @@ namespace GenericHid
         public string LanKeyWord2 = "You can combine different modifier keys (ALT,CTRL,SHIFT,WIN, and ALT-Gr for some keyboards) with other standard keys such as letters and numbers in the keystroke assignment.";
         /// <summary>
         /// This differs from the built-in list entry at index 78, which has two spaces after the
-        /// first sentence; only the loaded file is read for this index.
+        /// first sentence; that entry is read only for a loaded file that lacks this line.
         /// </summary>
         public string LanKeyWord = "Click Start to set combination keys function.Click Stop for finish setting.";
 
         public string LanVer = "Version:";
         public string LanHelp = "Help";
 
-        public string LanPointWheel = "Pointer wheel";       
-        public string LanPointWheelOn = "Open";
-        public string LanPointWheelOff = "Close";
+        public string LanPointWheel = "Scrolling Mode";       
+        public string LanPointWheelOn = "Pointer";
+        public string LanPointWheelOff = "Focus";
         /// <summary>
         /// The '&amp;' splits the help into three parts: a heading and one paragraph for each
         /// scrolling mode. A translated text at index 84 must keep the same two separators.
@@ -176,6 +176,7 @@ namespace GenericHid
             // The file's lines are read by position, so line N of the file must hold the text for
             // index N below. Index 0 is never read; the title comes from the constant assigned
             // next, not from the file.
+            List<string> builtIn = Languagecurrent;
             Languagecurrent = FileToData.LoadTxtFile(strConfFile);     
         
             // A null result leaves every field with the text it already held, so the built-in
@@ -185,9 +186,11 @@ namespace GenericHid
                 // The title is fixed here and does not come from the language file, so it is the
                 // same in every language.
                 LanAppName = "X300 Mouse";
-                // From here on, each index must exist. A file with fewer than 100 lines throws
-                // ArgumentOutOfRangeException part-way through, and the fields assigned before
-                // that index keep the translated text while the rest keep the earlier text.
+                // A file with fewer than 100 lines takes the built-in text for each line it lacks,
+                // and for lines 97 to 99, past the built-in list, the text the field holds.
+                string[] notices = { LanNotic, LanComplete, LanRestoreOK };
+                for (int i = Languagecurrent.Count; i < 100; i++)
+                    Languagecurrent.Add(i < builtIn.Count ? builtIn[i] : notices[i - 97]);
                 LanMLeft  = Languagecurrent[1];  LanMRight = Languagecurrent[2];  LanMMiddle = Languagecurrent[3];  LanMDClick = Languagecurrent[4];
                 Lan4Key = Languagecurrent[5];  Lan5Key = Languagecurrent[6];  LanTLeft = Languagecurrent[7];  LanTRight = Languagecurrent[8];
                 LanADFeature = Languagecurrent[9];
@@ -263,8 +266,8 @@ namespace GenericHid
 
 
 
-                // Indices 97 to 99 come after the last built-in entry at index 96, so a language
-                // file must have these lines even though the English list has no text for them.
+                // Indices 97 to 99 come after the last built-in entry at index 96; the English list
+                // has no text for them.
                 LanNotic = Languagecurrent[97];
                 LanComplete = Languagecurrent[98];
                 LanRestoreOK = Languagecurrent[99];
