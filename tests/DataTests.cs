@@ -72,6 +72,10 @@ namespace GenericHid.Tests
                 Assert.NotNull(FileToData.LoadFileVP(name));
                 Assert.Null(FileToData.LoadFile("missing-" + name));
 
+                // a failed save reaches the caller and leaves the file closed
+                Assert.Throws<System.Runtime.Serialization.SerializationException>(() => FileToData.SaveFile(new Label(), name));
+                new FileStream(Path.Combine(Application.StartupPath, name), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+
                 FileToData.SaveTxtFile(new ArrayList { "first", 2 }, name);
                 Assert.Equal(new[] { "first", "2" }, FileToData.LoadTxtFile(Path.Combine(Application.StartupPath, name)));
             }
@@ -165,8 +169,7 @@ namespace GenericHid.Tests
         {
             FileIO.CreateFile(Path.Combine(dir, "no-such-interface"), FileIO.GENERIC_READ, 0, IntPtr.Zero, FileIO.OPEN_EXISTING, 0, 0);
             string result = new Debugging().ResultOfAPICall("CreateFile");
-            Assert.StartsWith("\r\nCreateFile\r\nResult = ", result);
-            Assert.EndsWith("\r\n", result);
+            Assert.Equal("\r\nCreateFile\r\nResult = The system cannot find the file specified.\r\n", result);
         }
     }
 }

@@ -83,12 +83,15 @@ namespace GenericHid.Tests
         {
             RunningProgram.DeleteStartupFiles();
             FileToData.SaveFile(new ArrayList { new intvp { vid = 0x046d, pid = 0xc077 } }, FrmMain.VidPidFile);
-            TestMouse mouse = new TestMouse("hid#vid_046d&pid_c077&col02", "046d c077 8 0 ff00 0002",
-                                            "hid#vid_046d&pid_c077&col06", "046d c077 0 8 ff00 0006");
+            // another device's col06 comes between the mouse's two interfaces
+            TestMouse mouse = new TestMouse("hid#col02&vid_046d&pid_c077", "046d c077 8 0 ff00 0002",
+                                            "hid#col06&vid_0001&pid_0002", "0001 0002 0 8 ff00 0006",
+                                            "hid#col06&vid_046d&pid_c077", "046d c077 0 8 ff00 0006");
             using (RunningProgram program = new RunningProgram(mouse, false))
             {
                 Assert.True(program.Form.hid.myDeviceDetected);
                 Assert.False(program.Form.hid.wiremode);
+                Assert.True(TestMouse.Pump(() => File.Exists(Path.Combine(mouse.Dir, "hid#col06&vid_046d&pid_c077", "feature"))));
             }
             RunningProgram.DeleteStartupFiles();
         }

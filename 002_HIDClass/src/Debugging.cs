@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace HIDClass
 {
@@ -8,7 +9,7 @@ namespace HIDClass
 
         [DllImport("kernel32.dll", EntryPoint = "FormatMessage", SetLastError = true, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
         public static extern int FormatMessage(int dwFlags, ref long lpSource, int dwMessageId, int dwLanguageZId,
-                                            string lpBuffer, int nSize, int Arguments);
+                                            StringBuilder lpBuffer, int nSize, int Arguments);
 
         public string ResultOfAPICall(string functionName)  // 获取操作结果
         {
@@ -16,7 +17,7 @@ namespace HIDClass
             int lErrorCode;      // 错误代码
 
             string strResultOfCall = "";
-            strResultOfCall = new string((char)0, 129);     // requires size of > 128 chars
+            StringBuilder resultBuffer = new StringBuilder(129);     // requires size of > 128 chars
 
             // If an error occurs, save the error code so that we can format and display
             // the appropriate message.
@@ -26,7 +27,8 @@ namespace HIDClass
 
             // Now format the message that explains why the call failed.
             lRet = FormatMessage(FORMAT_MESSAGE_FROM_SYSTEM, ref sourceOfMessage,
-                                 lErrorCode, 0, strResultOfCall, 128, 0);
+                                 lErrorCode, 0, resultBuffer, 128, 0);
+            strResultOfCall = resultBuffer.ToString();
 
             // If the format operation succeeded then FormatMessage returns the number of
             // characters copied. Here we trim off the trailing CR/LF pair.

@@ -209,7 +209,7 @@ namespace HIDClass
         public static extern byte MapVirtualKey(byte wCode,int wMap);
 
 
-        [DllImport("user32.dll", SetLastError = true)]
+        [DllImport("user32.dll", SetLastError = true, EntryPoint = "SetCursorPos")]
         public static extern bool setcursorpos(int x, int y);
 
         [DllImport("user32.dll", SetLastError = true)] 
@@ -249,7 +249,7 @@ namespace HIDClass
 	    public static extern  IntPtr GetParent(IntPtr hwnd);
 
         [DllImport("user32.dll", SetLastError = true)]
-	    public static extern ulong GetWindowLong(IntPtr hwnd,int nIndex); 
+	    public static extern int GetWindowLong(IntPtr hwnd,int nIndex); 
 
         [DllImport("user32.dll", SetLastError = true)]
 	    public static extern IntPtr GetWindow(IntPtr hwnd,int nIndex );

@@ -35,22 +35,22 @@ namespace HIDClass
             FileStream observerFile;
             try
             {
-                observerFile = new FileStream(Filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                observerFile = new FileStream(Filename, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
             }
             catch
             {
                 Filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + Filename1;
-                observerFile = new FileStream(Filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                observerFile = new FileStream(Filename, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
             }
 
             try
             {
                 byte[] tmpByte = ObjectToBytes(data);
                 observerFile.Write(tmpByte, 0, tmpByte.Length);
-                observerFile.Close();
             }
-            catch (Exception )
+            finally
             {
+                observerFile.Close();
             }
         }
 
@@ -122,7 +122,7 @@ namespace HIDClass
         //载入文本文件
         public static List<string>  LoadTxtFile(string Filename)
         {
-            StreamReader sr ;
+            StreamReader sr = null;
             string lineData;
             List<string> dataTmp = new List<string>();
 
@@ -136,6 +136,8 @@ namespace HIDClass
             }
             catch
             {
+                if (sr != null)
+                    sr.Close();
                 return null;
             }
             sr.Close();
@@ -161,12 +163,18 @@ namespace HIDClass
             }
 
             StreamWriter sw = new StreamWriter(observerFile);
-            for (int i = 0; i < Savedata.Count; i++)
+            try
             {
-                sw.WriteLine(Savedata[i].ToString());
+                for (int i = 0; i < Savedata.Count; i++)
+                {
+                    sw.WriteLine(Savedata[i].ToString());
+                }
             }
-            sw.Close();
-            observerFile.Close();
+            finally
+            {
+                sw.Close();
+                observerFile.Close();
+            }
         }
 
         //Set Radio Button Checked

@@ -143,7 +143,7 @@ namespace HIDClass
 
             try
             {
-                if ((nCode > 0) && (hkKeyRecordList.Count < 3) && (((long)lParam & 0x80000000) == 0))
+                if ((nCode == 0) && (hkKeyRecordList.Count < 3) && (((long)lParam & 0x80000000) == 0))
                 {
                     //扩展键
                     if (((long)lParam & 0x1000000) != 0)

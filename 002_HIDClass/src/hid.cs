@@ -222,6 +222,7 @@ namespace HIDClass
 
                 // This first call passes no buffer and only fills MyBufSize with the size needed.
                 success = DeviceManagement.SetupDiGetDeviceInterfaceDetail(hidInfoSet, ref deviceInfoData, IntPtr.Zero, 0, ref MyBufSize, IntPtr.Zero);
+                Marshal.FreeHGlobal(MyBuffer);
                 MyBuffer = Marshal.AllocHGlobal(MyBufSize);
                 // This is cbSize of the detail structure, not of the buffer. On 32-bit it is 4
                 // plus one character (6 with Unicode); on 64-bit, alignment makes it 8. A wrong
@@ -300,9 +301,9 @@ namespace HIDClass
                 {
                     try
                     {
-                        // Convert.ToString(0x2207, 16) gives "2207". IndexOf is case-sensitive, so
-                        // the path must hold lower-case hex digits.
-                        if(DevicePathName.IndexOf(Convert.ToString(myProductID,16))>-1&&DevicePathName.IndexOf("col06")>-1&&(DevicePathName.IndexOf(Convert.ToString(myProductID,16))>-1))
+                        // The IDs of the device that matched: Convert.ToString(0x2207, 16) gives
+                        // "2207". IndexOf is case-sensitive, so the path must hold lower-case hex digits.
+                        if(DevicePathName.IndexOf(Convert.ToString(MyHid.DeviceAttributes.ProductID,16))>-1&&DevicePathName.IndexOf("col06")>-1&&(DevicePathName.IndexOf(Convert.ToString(MyHid.DeviceAttributes.VendorID,16))>-1))
                         {
                             myDeviceDetected = true;
                             myDevicePathOutput = DevicePathName;
