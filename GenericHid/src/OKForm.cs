@@ -32,10 +32,9 @@ namespace GenericHid
         /// </summary>
         protected override void WndProc(ref Message m)
         {
-            // 163 is WM_NCLBUTTONDBLCLK. The client area reports itself as caption, so a
-            // double-click would maximize or restore the window. The message is turned into a null
-            // message instead.
-            if (m.Msg == 163)
+            // The client area reports itself as caption, so a double-click would maximize or
+            // restore the window. The message is turned into a null message instead.
+            if (m.Msg == OKForm.WM_NCLBUTTONDBLCLK)
                 m.Msg = 0;
             if (m.Msg == OKForm.WM_NCHITTEST)
             {

@@ -52,8 +52,7 @@ namespace HIDClass
         /// </summary>
         public const int INVALID_HANDLE_VALUE = -1;
         /// <summary>
-        /// Same value as the 0x0003 passed to CreateFile in HID; it opens only devices that already
-        /// exist.
+        /// CreateFile's creation disposition in HID: it opens only devices that already exist.
         /// </summary>
         public const int OPEN_EXISTING = 3;
         /// <summary>

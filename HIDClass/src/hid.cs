@@ -242,9 +242,9 @@ namespace HIDClass
                 {      //只对鼠标进行一次枚举就行
                     // FILE_FLAG_OVERLAPPED is required because the read thread uses overlapped
                     // reads. Without it ReadFile blocks, so the event wait, the timeout and
-                    // CancelIo never take effect. 0x0003 is OPEN_EXISTING.
+                    // CancelIo never take effect.
                     hidHandle = FileIO.CreateFile(DevicePathName, FileIO.GENERIC_READ,  //获取,对指定设备进行通信
-                                  FileIO.FILE_SHARE_READ | FileIO.FILE_SHARE_WRITE, IntPtr.Zero, 0x0003, FileIO.FILE_FLAG_OVERLAPPED, 0);
+                                  FileIO.FILE_SHARE_READ | FileIO.FILE_SHARE_WRITE, IntPtr.Zero, FileIO.OPEN_EXISTING, FileIO.FILE_FLAG_OVERLAPPED, 0);
                     if (!hidHandle.IsInvalid)
                     {
                         // HidD_GetAttributes requires Size to be set beforehand.
@@ -369,12 +369,12 @@ namespace HIDClass
                     endthread = true;
                     //为线程读写应用进行设置
                     readHandle = FileIO.CreateFile(myDevicePathName, FileIO.GENERIC_READ,  //获取,对指定设备进行通信
-                                  FileIO.FILE_SHARE_READ | FileIO.FILE_SHARE_WRITE, IntPtr.Zero, 0x0003, FileIO.FILE_FLAG_OVERLAPPED, 0);
+                                  FileIO.FILE_SHARE_READ | FileIO.FILE_SHARE_WRITE, IntPtr.Zero, FileIO.OPEN_EXISTING, FileIO.FILE_FLAG_OVERLAPPED, 0);
                     // The output collection gets its own handle with write access for feature
                     // reports.
                     writeHandle = FileIO.CreateFile(myDevicePathOutput,
                                   FileIO.GENERIC_READ | FileIO.GENERIC_WRITE,  //获取,对指定设备进行通信
-                                  FileIO.FILE_SHARE_READ | FileIO.FILE_SHARE_WRITE, IntPtr.Zero, 0x0003, FileIO.FILE_FLAG_OVERLAPPED, 0);
+                                  FileIO.FILE_SHARE_READ | FileIO.FILE_SHARE_WRITE, IntPtr.Zero, FileIO.OPEN_EXISTING, FileIO.FILE_FLAG_OVERLAPPED, 0);
                 
                     if (readHandle.IsInvalid)
                     {
