@@ -14,7 +14,7 @@ namespace GenericHid
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Label labelattention;
         private System.Windows.Forms.Label labelOK;
-        private System.ComponentModel.IContainer components = (System.ComponentModel.IContainer)null;
+        private System.ComponentModel.IContainer components = null;
 
         public OKForm()
         {

@@ -81,7 +81,6 @@ namespace GenericHid
                 return new List<int>();
             List<int> alBuffer = new List<int>();
             System.IO.StreamReader sr = System.IO.File.OpenText(m_filepath);
-            List<int> arrData=new List<int>();
             string curReadString="";
             try
             {

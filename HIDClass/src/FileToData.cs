@@ -131,7 +131,7 @@ namespace HIDClass
                 sr = new StreamReader(Filename, System.Text.Encoding.GetEncoding("GB2312"));
                 while ((lineData = sr.ReadLine()) != null)
                  {
-                    dataTmp.Add (lineData.ToString());
+                    dataTmp.Add (lineData);
                 }
             }
             catch

@@ -95,10 +95,6 @@ namespace HIDClass
                 {
                     KeyboardHookProcedure = new HookProc(KeyboardHookProc);
 
-                    System.Diagnostics.Process cur_process = System.Diagnostics.Process.GetCurrentProcess();
-
-                    IntPtr curModule = cur_process.MainModule.BaseAddress;
-
                     hKeyboardHook = SetWindowsHookEx(WH_KEYBOARD,
                                 KeyboardHookProcedure, IntPtr.Zero,
                                 GetCurrentThreadId());

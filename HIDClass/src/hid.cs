@@ -183,7 +183,6 @@ namespace HIDClass
         Int32 memberIndex;
         bool success;
         bool checkSuccess = false;
-        bool myDeviceFound = false;
         bool getHandleSuccess = true;
         Int32 MyBufSize=0;
         IntPtr MyBuffer = IntPtr.Zero;
@@ -385,12 +384,10 @@ namespace HIDClass
                         // Discards reports queued before the thread starts.
                         MyHid.FlushQueue(readHandle);
                         endthread = false;
-                        ParameterizedThreadStart pts = new ParameterizedThreadStart(MyThreadMethod);
-                        myThread = new Thread(pts);
+                        myThread = new Thread(new ParameterizedThreadStart(MyThreadMethod));
                         // The handle is passed as an argument, but the thread reads frmMainHandle
                         // from the field.
-                        object passdata = frmMainHandle;
-                        myThread.Start(passdata);
+                        myThread.Start(frmMainHandle);
 
                         
                     }
@@ -551,7 +548,7 @@ namespace HIDClass
                             point = ((point_x << 8) | point_y);
                             // lParam 1 marks a position message; the values in byte 2 of key
                             // reports go out with lParam 0.
-                            FileIO.PostMessage((IntPtr)frmMainHandle, FileIO.WM_MYCOSTOM, point, 1);
+                            FileIO.PostMessage(frmMainHandle, FileIO.WM_MYCOSTOM, point, 1);
 
                         }
                         else if (readBuffer[3] == 2)
@@ -569,7 +566,7 @@ namespace HIDClass
                             Monitor.Enter(this); //为了检测按键的时候同步(相当于加锁)
                             if (readBuffer[2] == 0x01 || readBuffer[2] == 0x02)
                             {
-                                FileIO.PostMessage((IntPtr)frmMainHandle, FileIO.WM_MYCOSTOM, readBuffer[2], 0);
+                                FileIO.PostMessage(frmMainHandle, FileIO.WM_MYCOSTOM, readBuffer[2], 0);
                             }
                            
                             // Bit n of byte 1 drives boolKeyPress[n] and _conKeyVar[20 + n]. Press
