@@ -8,7 +8,7 @@ namespace HIDClass
         public const short FORMAT_MESSAGE_FROM_SYSTEM = 0x1000;
 
         [DllImport("kernel32.dll", EntryPoint = "FormatMessage", SetLastError = true, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-        public static extern int FormatMessage(int dwFlags, ref long lpSource, int dwMessageId, int dwLanguageZId,
+        public static extern int FormatMessage(int dwFlags, ref long lpSource, int dwMessageId, int dwLanguageId,
                                             StringBuilder lpBuffer, int nSize, int Arguments);
 
         public string ResultOfAPICall(string functionName)  // 获取操作结果

@@ -29,7 +29,7 @@ namespace HIDClass
         //保存类到文件
         public static void SaveFile(Object data, string Filename)
         {
-            string Filename1 = Filename;
+            string bareFilename = Filename;
 
             Filename = Application.StartupPath + "\\" + Filename;
             FileStream observerFile;
@@ -39,7 +39,7 @@ namespace HIDClass
             }
             catch
             {
-                Filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + Filename1;
+                Filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + bareFilename;
                 observerFile = new FileStream(Filename, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
             }
 
@@ -84,7 +84,7 @@ namespace HIDClass
 
         public static Object LoadFile(string Filename)
         {
-            string Filename1 = Filename;
+            string bareFilename = Filename;
             byte[] bytData;
 
             Filename = Application.StartupPath + "\\" + Filename;
@@ -95,7 +95,7 @@ namespace HIDClass
             }
             catch (Exception)
             {
-                Filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + Filename1;
+                Filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + bareFilename;
                 try
                 {
                     observerFile = new FileStream(Filename, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
@@ -148,7 +148,7 @@ namespace HIDClass
         //保存文本文件
         public static void SaveTxtFile(System.Collections.ArrayList Savedata, string Filename)
         {
-            string Filename1 = Filename;
+            string bareFilename = Filename;
 
             Filename = Application.StartupPath + "\\" + Filename;
             FileStream observerFile;
@@ -158,7 +158,7 @@ namespace HIDClass
             }
             catch
             {
-                Filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + Filename1;
+                Filename = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + bareFilename;
                 observerFile = new FileStream(Filename, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
             }
 

@@ -183,7 +183,7 @@ namespace HIDClass
         Int32 memberIndex;
         bool success;
         bool checkSuccess = false;
-        bool getHandleSuccess = true;
+        bool searchingInputDevice = true;
         Int32 MyBufSize=0;
         IntPtr MyBuffer = IntPtr.Zero;
 
@@ -237,7 +237,7 @@ namespace HIDClass
                 // Until a device matches, each interface is opened and its IDs compared. After a
                 // match, the remaining interfaces are only scanned by path for the output
                 // collection.
-                if (getHandleSuccess)
+                if (searchingInputDevice)
                 {      //只对鼠标进行一次枚举就行
                     // FILE_FLAG_OVERLAPPED is required because the read thread uses overlapped
                     // reads. Without it ReadFile blocks, so the event wait, the timeout and
@@ -262,7 +262,7 @@ namespace HIDClass
     
                                     // Clearing the flag keeps hidHandle open for the capability
                                     // query below; every non-matching handle is closed.
-                                    getHandleSuccess = false;
+                                    searchingInputDevice = false;
                                     wiremode = true;
                                 }
                                 else
@@ -277,7 +277,7 @@ namespace HIDClass
                                 if (GetVendorAndProductIDCompare(MyHid.DeviceAttributes.VendorID, MyHid.DeviceAttributes.ProductID))
                                 {
                                     myDevicePathName = DevicePathName;
-                                    getHandleSuccess = false;
+                                    searchingInputDevice = false;
                                     wiremode = false;
                                 }
                                 else
@@ -455,7 +455,7 @@ namespace HIDClass
     public void MyThreadMethod(Object FormHandle)
     {
         // Runs on the background thread until endthread is set. Any exception ends it silently.
-        IntPtr hIDFile;
+        IntPtr readEvent;
         NativeOverlapped HIDOverlapped = new NativeOverlapped();
         IntPtr inBuffer =IntPtr.Zero;
         IntPtr MYHIDOverlapped=IntPtr.Zero;
@@ -501,10 +501,10 @@ namespace HIDClass
 
             // The event is auto-reset and starts unsignaled, so each completed read releases
             // exactly one wait.
-            hIDFile=FileIO.CreateEvent(IntPtr.Zero,false,false,"");
+            readEvent=FileIO.CreateEvent(IntPtr.Zero,false,false,"");
             HIDOverlapped.OffsetLow = 0;
             HIDOverlapped.OffsetHigh = 0;
-            HIDOverlapped.EventHandle = hIDFile;
+            HIDOverlapped.EventHandle = readEvent;
 
             inBuffer = Marshal.AllocHGlobal(readBuffer.Length);
             MYHIDOverlapped= Marshal.AllocHGlobal(Marshal.SizeOf(HIDOverlapped));
@@ -524,7 +524,7 @@ namespace HIDClass
                 FileIO.ReadFile(readHandle, inBuffer, readBuffer.Length, ref numberOfBytesRead, MYHIDOverlapped);//第二个参数===接受数据 需求:需要开辟一块新的缓冲区来存储中断传输读的数据
 
 				// The 200 ms wait bounds how long the loop takes to notice endthread.
-				waitResult = FileIO.WaitForSingleObject(hIDFile, 200); //线程操作，需要等待一定时间才可以执行
+				waitResult = FileIO.WaitForSingleObject(readEvent, 200); //线程操作，需要等待一定时间才可以执行
                 
                 switch (waitResult)
                 {
